@@ -6,13 +6,18 @@ namespace LicenceProtected.Services
     public class LicenceService : ILicenseService
     {
         /// <summary>
+        /// Base address of the licence server: LICENCE_SERVER_URL when it is set, else the vendor's.
+        /// </summary>
+        private static readonly Uri ServerAddress = new Uri(Environment.GetEnvironmentVariable("LICENCE_SERVER_URL") ?? "https://licence.vendor.example");
+
+        /// <summary>
         /// Posts the fixed credentials and reads back a bearer token. Every public call runs this
         /// first, so each licence request costs two round trips.
         /// </summary>
         private static async Task<TokenModel> GetTokenAsync()
         {
             HttpClient client = new HttpClient();
-            client.BaseAddress = new Uri("https://licence.vendor.example");
+            client.BaseAddress = ServerAddress;
             var request = new HttpRequestMessage(HttpMethod.Post, "api/Auth/token/");
             var tokenContent = new StringContent(@"{
    ""password"": ""<PASSWORD>""
@@ -39,7 +44,7 @@ namespace LicenceProtected.Services
                 return null;
 
             HttpClient client = new HttpClient();
-            client.BaseAddress = new Uri("https://licence.vendor.example");
+            client.BaseAddress = ServerAddress;
 
 
             // The token goes into the default headers of this client, so every request sent
@@ -89,7 +94,7 @@ namespace LicenceProtected.Services
                 return null;
 
             HttpClient client = new HttpClient();
-            client.BaseAddress = new Uri("https://licence.vendor.example");
+            client.BaseAddress = ServerAddress;
 
 
             client.DefaultRequestHeaders.Add("Authorization", "Bearer " + tokenModel.Token);
